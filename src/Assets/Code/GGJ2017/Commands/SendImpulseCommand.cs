@@ -1,0 +1,22 @@
+using JalneRel;
+
+namespace Assets.Code.GGJ2017.Commands
+{
+    /// <summary>
+    /// Passes an impulse along the row; a null Source marks one with no sending neighbour.
+    /// </summary>
+    public class SendImpulseCommand
+    {
+        public readonly float Magnitude;
+        public readonly IEntity Source;
+
+        /// <summary>
+        /// The amplitude argument is stored as Magnitude.
+        /// </summary>
+        public SendImpulseCommand(float amplitude, IEntity source)
+        {
+            Magnitude = amplitude;
+            Source = source;
+        }
+    }
+}

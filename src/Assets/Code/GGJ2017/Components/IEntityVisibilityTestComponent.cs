@@ -1,0 +1,12 @@
+using JalneRel;
+
+namespace Assets.Code.GGJ2017.Components
+{
+    public interface IEntityVisibilityTestComponent : IComponent
+    {
+        /// <summary>
+        /// Tests one entity per call; checking many entities means one call each.
+        /// </summary>
+        bool IsEntityVisibly(IEntity entity);
+    }
+}

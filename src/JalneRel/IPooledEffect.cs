@@ -1,0 +1,11 @@
+namespace JalneRel
+{
+   /// <summary>
+   /// Unlike IPooledEntity, activating an effect takes no new id.
+   /// </summary>
+   public interface IPooledEffect : IEffect
+   {
+      void Activate();
+      void Deactivate();
+   }
+}
