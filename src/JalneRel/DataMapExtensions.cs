@@ -16,13 +16,13 @@ namespace JalneRel {
 		}
 
 		//add a convertion with optional back converter
-		public static void AddConverter<TFrom, TTo>(this IDataMap dataMap, Func<TFrom, TTo> converterFunc,
-		                                            Func<TTo, TFrom> backConverterFunc = null) {
+		public static void AddConverter<TFrom, TTo>(this IDataMap dataMap, Func<TFrom, TTo> from,
+		                                            Func<TTo, TFrom> to = null) {
 			// The back converter is registered as its own converter with the type arguments
 			// swapped, so each direction can be looked up on its own.
-			dataMap.AddConverter(new FuncConverter<TFrom, TTo>(converterFunc));
-			if (backConverterFunc != null) {
-				dataMap.AddConverter(new FuncConverter<TTo, TFrom>(backConverterFunc));
+			dataMap.AddConverter(new FuncConverter<TFrom, TTo>(from));
+			if (to != null) {
+				dataMap.AddConverter(new FuncConverter<TTo, TFrom>(to));
 			}
 		}
 

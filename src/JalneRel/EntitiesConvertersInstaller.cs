@@ -1,6 +1,3 @@
-using Cymetia.Orders.Model;
-using Cymetia.Orders.Packaging;
-using Cymetia.Orders.View;
 using UniRx;
 using Zenject;
 

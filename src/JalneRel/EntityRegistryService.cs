@@ -13,7 +13,7 @@ namespace JalneRel
 
         private readonly IDictionary<Guid, IEntity> _entities = new Dictionary<Guid, IEntity>();
 
-        IObservable<IEntity> IEntityRegistryService.this[ Guid entityId ]
+        UniRx.IObservable<IEntity> IEntityRegistryService.this[ Guid entityId ]
         {
             get
             {
@@ -47,7 +47,7 @@ namespace JalneRel
             } );
         }
 
-        private IObservable<IEntity> CreatePromise( Guid entityId )
+        private UniRx.IObservable<IEntity> CreatePromise( Guid entityId )
         {
             // Repeated requests for the same missing id share one subject.
             if ( !_promises.ContainsKey( entityId ) )

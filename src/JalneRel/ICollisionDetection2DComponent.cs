@@ -8,6 +8,6 @@ namespace JalneRel
     /// </summary>
     public interface ICollisionDetection2DComponent
     {
-        IObservable<CollisionData2D> Collision { get; }
+        UniRx.IObservable<CollisionData2D> Collision { get; }
     }
 }

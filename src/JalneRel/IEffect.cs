@@ -6,7 +6,7 @@ namespace JalneRel
     /// <summary>
     /// An observable of Unit, so subscribers learn only that it fired, with no payload.
     /// </summary>
-    public interface IEffect : IObservable<Unit>, IDelegateInjector
+    public interface IEffect : UniRx.IObservable<Unit>, IDelegateInjector
     {
         void Destroy();
     }

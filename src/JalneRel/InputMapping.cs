@@ -14,7 +14,7 @@ namespace JalneRel
         /// </summary>
         private static IReadOnlyReactiveProperty<bool> _alwaysTrue = new ReactiveProperty<bool>( true );
 
-        public InputMapping( IInputControl input, Control target, bool includeEventsOverUI = true, IObservable<bool> isActive = null )
+        public InputMapping( IInputControl input, Control target, bool includeEventsOverUI = true, UniRx.IObservable<bool> isActive = null )
         {
             Input = input;
             Target = target;
@@ -38,6 +38,6 @@ namespace JalneRel
 
         public bool IncludeEventsOverUI { get; private set; }
 
-        public IObservable<bool> IsActive { get; private set; }
+        public UniRx.IObservable<bool> IsActive { get; private set; }
     }
 }

@@ -104,7 +104,7 @@ namespace JalneRel
         /// Emits Pressed when the first mapped input goes down and Released when the last one comes
         /// up; changes such as 1 to 2 are filtered out.
         /// </summary>
-        public IObservable<ControlState> GetControlState( Control control )
+        public UniRx.IObservable<ControlState> GetControlState( Control control )
         {
             return _controlStates[ control ].Pairwise().Select( p =>
             {

@@ -1,5 +1,4 @@
 using System;
-using Cymetia.Orders.Model;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

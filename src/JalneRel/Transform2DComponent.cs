@@ -19,7 +19,7 @@ namespace JalneRel
     public void Setup()
     {
       Position = AddSubscription(transform.ObserveEveryValueChanged(t => t.position.GetXY(), FrameCountType.FixedUpdate)
-        .ToReactiveProperty());
+        .ToWritableReactiveProperty());
 
       // The Where filter skips values that came from the transform itself, so a sampled change is
       // not written straight back.
@@ -28,7 +28,7 @@ namespace JalneRel
         .Subscribe(pos => transform.position = pos);
 
       Rotation = AddSubscription(transform.ObserveEveryValueChanged(t => t.localRotation.eulerAngles.z, FrameCountType.FixedUpdate)
-        .ToReactiveProperty());
+        .ToWritableReactiveProperty());
 
       // Reads local rotation but writes world rotation, so under a rotated parent a write-back can
       // differ from the sampled value.
@@ -37,7 +37,7 @@ namespace JalneRel
         .Subscribe(rot => transform.rotation = Quaternion.Euler(0, 0, rot));
 
       Scale = AddSubscription(transform.ObserveEveryValueChanged(t => t.localScale.GetXY(), FrameCountType.FixedUpdate)
-        .ToReactiveProperty());
+        .ToWritableReactiveProperty());
 
       Scale.TakeUntilDestroy(this)
         .Where(scale => scale != transform.localScale.GetXY())

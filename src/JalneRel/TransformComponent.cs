@@ -19,7 +19,7 @@ namespace JalneRel
     public void Setup()
     {
       Position = AddSubscription(transform.ObserveEveryValueChanged(t => t.position, FrameCountType.FixedUpdate)
-        .ToReactiveProperty());
+        .ToWritableReactiveProperty());
 
       // Skipping values equal to the transform avoids writing back what was just sampled from it.
       Position.TakeUntilDestroy(this)
@@ -27,7 +27,7 @@ namespace JalneRel
         .Subscribe(pos => transform.position = pos);
 
       Rotation = AddSubscription(transform.ObserveEveryValueChanged(t => t.localRotation, FrameCountType.FixedUpdate)
-        .ToReactiveProperty());
+        .ToWritableReactiveProperty());
 
       // Compares against world rotation though the property samples local rotation, so under a
       // rotated parent every sampled value passes the filter.
@@ -36,7 +36,7 @@ namespace JalneRel
         .Subscribe(rot => transform.rotation = rot);
 
       Scale = AddSubscription(transform.ObserveEveryValueChanged(t => t.localScale, FrameCountType.FixedUpdate)
-        .ToReactiveProperty());
+        .ToWritableReactiveProperty());
 
       Scale.TakeUntilDestroy(this)
         .Where(scale => scale != transform.localScale)

@@ -13,13 +13,13 @@ namespace Assets.Code.GGJ2017.Controls
 	{
 		[Inject]
 		public void Setup(
-			IObservable<InitializeCityCommand> initializeCommand,
+			UniRx.IObservable<InitializeCityCommand> initializeCommand,
 			IBuildingModel buildingModel,
 			IRigidbody2DComponent rigidbodyComponent,
-			IObservable<SendImpulseCommand> impulseCommand,
+			UniRx.IObservable<SendImpulseCommand> impulseCommand,
 			IEntity buildingEntity,
 			BuildingConfiguration config,
-			IObserver<BuildingMovedCommand> buildingMovedCommand)
+			UniRx.IObserver<BuildingMovedCommand> buildingMovedCommand)
 		{
 			AddSubscription(
 				initializeCommand.Subscribe(command => InitializeBuilding(buildingModel, rigidbodyComponent, impulseCommand, buildingEntity, config, buildingMovedCommand)));
@@ -28,10 +28,10 @@ namespace Assets.Code.GGJ2017.Controls
 		private void InitializeBuilding(
 			IBuildingModel buildingModel,
 			IRigidbody2DComponent rigidbodyComponent,
-			IObservable<SendImpulseCommand> impulseCommand,
+			UniRx.IObservable<SendImpulseCommand> impulseCommand,
 			IEntity buildingEntity,
 			BuildingConfiguration config,
-			IObserver<BuildingMovedCommand> buildingMovedCommand)
+			UniRx.IObserver<BuildingMovedCommand> buildingMovedCommand)
 		{
 			// Every init command adds another impulse subscription, so initializing the city twice
 			// makes each impulse apply and propagate twice.
@@ -62,7 +62,7 @@ namespace Assets.Code.GGJ2017.Controls
 					.InjectAction(SendImpulse(command, buildingEntity, config)).Execute());
 		}
 
-		private Action<IObserver<SendImpulseCommand>> SendImpulse(
+		private Action<UniRx.IObserver<SendImpulseCommand>> SendImpulse(
 			SendImpulseCommand command,
 			IEntity buildingEntity,
 			BuildingConfiguration config)

@@ -15,12 +15,12 @@ namespace Assets.Code.GGJ2017.Controls
 			IPointsModel pointsModel,
 			PointsConfiguration pointsConfig,
 			IGodzillaStateModel godzillaStateModel,
-			IObservable<AirplaneExplodedCommand> airplaneExploded,
+			UniRx.IObservable<AirplaneExplodedCommand> airplaneExploded,
 			GameStateModel gameStateModel)
 		{
 			// Stays silent until a monster entity exists; each new entity starts its own movement
 			// stream.
-			IObservable<bool> godzillaMovingRight = godzillaStateModel.GodzillaEntity
+			UniRx.IObservable<bool> godzillaMovingRight = godzillaStateModel.GodzillaEntity
 				.WhereNotNull()
 				.SelectMany(godzilla => godzilla.InjectFunc(MovingRightStream()).Execute());
 
@@ -42,7 +42,7 @@ namespace Assets.Code.GGJ2017.Controls
 				.AddTo(Subscriptions);
 		}
 
-		private Func<ITransform2DComponent, IObservable<bool>> MovingRightStream()
+		private Func<ITransform2DComponent, UniRx.IObservable<bool>> MovingRightStream()
 		{
 			// Rightward moves of .05 units or less per update count as standing still.
 			const float tolerance = .05f;

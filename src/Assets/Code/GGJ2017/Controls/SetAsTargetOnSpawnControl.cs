@@ -13,9 +13,9 @@ namespace Assets.Code.GGJ2017.Controls
 			AddSubscription(
 				entity.EntityState.Subscribe(s =>
 				{
-					// Any state other than Spawned releases the camera, but only if this entity
+					// Any state other than Active releases the camera, but only if this entity
 					// still holds it, so another entity's target is never cleared.
-					if (s == EntityState.Spawned)
+					if (s == EntityState.Active)
 					{
 						cameraTargetModel.Target.Value = entity;
 					}

@@ -49,6 +49,8 @@ namespace Assets.Code.GGJ2017.Installers
             Container.BindControl<SetGameStateFromEdgeTriggersControl>();
             Container.BindControl<PointsControl>();
             Container.BindControl<LoseOnTimesUpControl>();
+            Container.BindControl<WaitToPlayOnCityInitializedControl>();
+            Container.BindControl<SpawnAirplanesAndCloudsControl>();
 
             // A single visibility test on the scene object, shared by every control that checks
             // whether an entity is visible.
@@ -59,6 +61,7 @@ namespace Assets.Code.GGJ2017.Installers
             Container.BindConfiguration<EdgeTriggerConfiguration>();
             Container.BindConfiguration<TimerConfiguration>();
             Container.BindConfiguration<PointsConfiguration>();
+            Container.BindConfiguration<SpawnConfiguration>();
         }
 
         protected override void InstallModels()
