@@ -18,7 +18,7 @@ namespace Assets.Code.GGJ2017.Models
             TimesUp = AddProperty(CurrentTime.WithLatestFrom(EndTime, (current, end) => current > end).ToReadOnlyReactiveProperty());
             // Clamped at zero and de-duplicated, so it stops emitting once it reaches 0. Example:
             // end 60, current 45 gives 15; current 70 gives 0.
-            TimeRemaining = AddProperty(CurrentTime.WithLatestFrom(EndTime, (current, end) => Mathf.Max(end - current, 0)).Distinct().ToReadOnlyReactiveProperty());
+            TimeRemaining = AddProperty(CurrentTime.WithLatestFrom(EndTime, (current, end) => Mathf.Max(end - current, 0)).DistinctUntilChanged().ToReadOnlyReactiveProperty());
         }
 
         public IReactiveProperty<float> EndTime { get; private set; }
