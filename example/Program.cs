@@ -13,8 +13,9 @@ using Object = UnityEngine.Object;
 /// </summary>
 public static class Program
 {
-    public static void Main()
+    public static void Main(string[] args)
     {
+        if (args.Length > 0 && args[0] == "data") { DataExample.Run(); return; }
         var scene = GameScene.Load();
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -69,7 +69,7 @@ namespace JalneRel {
 			// Otherwise get value out of the list.
 			object value;
 			if (_newValues.TryGetValue(property, out value)) {
-				if (value is TType) {
+				if (value is TType || value == null && default(TType) == null) {
 					return (TType)value;
 				}
 				// A value stored under the right property but with another type is an error, not a

@@ -90,7 +90,7 @@ namespace JalneRel
 			
 			if (!CopyInto(input, fromType, output, null, new CopyStrategy()))
 			{
-				throw new InvalidOperationException (string.Format ("Can't copy from {0} into {1}", input.GetType().Name, output.GetType().Name));
+				throw new InvalidOperationException (string.Format ("Can't copy from {0} into {1}", (input == null ? fromType : input.GetType()).Name, output.GetType().Name));
 			}
 		}
 		

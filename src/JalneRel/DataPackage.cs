@@ -55,7 +55,7 @@ namespace JalneRel {
 			if (!_values.TryGetValue(key, out result)) {
 				throw new DataSchemaException("Property not found.");
 			}
-			if (result is TType) {
+			if (result is TType || result == null && default(TType) == null) {
 				return (TType)result;
 			}
 			throw new DataSchemaException("Stored data type mismatch.");
@@ -67,7 +67,7 @@ namespace JalneRel {
 		/// </summary>
 		public bool TryGet<TType>(SchemaPropertyInfo key, out TType value) {
 			object result;
-			if (_values.TryGetValue(key, out result) && result is TType) {
+			if (_values.TryGetValue(key, out result) && (result is TType || result == null && default(TType) == null)) {
 				value = (TType)result;
 				return true;
 			}
