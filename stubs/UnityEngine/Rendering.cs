@@ -17,10 +17,6 @@ namespace UnityEngine
         {
             return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
         }
-        public bool Intersects(Bounds b)
-        {
-            return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
-        }
         public bool IntersectRay(Ray ray, out float distance)
         {
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
