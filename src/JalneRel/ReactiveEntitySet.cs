@@ -16,13 +16,6 @@ namespace JalneRel
         {
             ObserveAdd().Subscribe( e => _lifetimes[ e.Value ] = e.Value.Subscribe( _ => { }, () => Remove( e.Value ) ) );
             ObserveRemove().Subscribe( e => EndLifetime( e.Value ) );
-            ObserveReset().Subscribe( _ =>
-            {
-                foreach ( var entity in new List<IEntity>( _lifetimes.Keys ) )
-                {
-                    EndLifetime( entity );
-                }
-            } );
         }
 
         public override void Dispose()

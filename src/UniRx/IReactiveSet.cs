@@ -9,7 +9,5 @@ namespace UniRx
         /// </summary>
         bool Add(T item);
         bool Remove(T item);
-        bool Contains(T item);
-        void Clear();
     }
 }

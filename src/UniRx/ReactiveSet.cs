@@ -5,8 +5,7 @@ using System.Collections.Generic;
 namespace UniRx
 {
     /// <summary>
-    /// A set that raises an event for each item added or removed, for each change of its count,
-    /// and for each Clear.
+    /// A set that raises an event for each item added or removed and for each change of its count.
     /// </summary>
     public class ReactiveSet<T> : IReactiveSet<T>
     {
@@ -37,20 +36,6 @@ namespace UniRx
             _remove.OnNext(new SetRemoveEvent<T>(item));
             _countChanged.OnNext(_items.Count);
             return true;
-        }
-
-        public bool Contains(T item)
-        {
-            return _items.Contains(item);
-        }
-
-        public void Clear()
-        {
-            var hadItems = _items.Count > 0;
-            _items.Clear();
-
-            _reset.OnNext(Unit.Default);
-            if (hadItems) _countChanged.OnNext(0);
         }
 
         public IObservable<int> ObserveCountChanged()
