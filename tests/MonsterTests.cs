@@ -34,8 +34,11 @@ public class MonsterTests
     {
         var scene = Play.Settled();
         Assert.Same(scene.Monster.GetComponent<Entity>(), scene.Resolve<CameraTargetModel>().Target.Value);
+        var godzilla = scene.Resolve<IGodzillaStateModel>();
+        Assert.Equal(GodzillaState.Grounded, godzilla.State.Value);
         var start = scene.Monster.transform.position;
         Play.Tap(KeyCode.Space);
+        Assert.True(Play.RunUntil(() => godzilla.State.Value == GodzillaState.InAir, 60));
 
         var log = Logged(() => Assert.True(Play.RunUntil(() => scene.State() != GameState.Playing, 1800)));
 
