@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Assets.Code.GGJ2017.Entities;
@@ -216,12 +215,9 @@ public class EntityTests
     {
         var disposed = 0;
         var subscription = Disposable.Create(() => disposed++).Debug("plane");
-        var (console, output) = (Console.Out, new StringWriter());
-        Console.SetOut(output);
-        new CompositeDisposable(subscription).Dispose();
-        Console.SetOut(console);
+        var log = Play.Logged(() => new CompositeDisposable(subscription).Dispose());
 
         Assert.Equal(1, disposed);
-        Assert.Equal("Dispose() : plane" + Environment.NewLine, output.ToString());
+        Assert.Equal("Dispose() : plane" + Environment.NewLine, log);
     }
 }

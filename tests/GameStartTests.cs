@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Assets.Code.GGJ2017.Models;
 using Assets.Code.GGJ2017.Values;
@@ -40,6 +41,16 @@ public static class Play
     {
         for (var i = 0; i < maxFrames && !condition(); i++) Engine.Frame();
         return condition();
+    }
+
+    /// <summary>What Debug.Log printed while the action ran.</summary>
+    public static string Logged(Action action)
+    {
+        var console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { action(); } finally { Console.SetOut(console); }
+        return log.ToString();
     }
 
     public static GameState State(this GameScene scene) => scene.Resolve<GameStateModel>().State.Value;

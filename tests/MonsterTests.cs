@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Assets.Code.GGJ2017.Models;
 using Assets.Code.GGJ2017.Values;
 using JalneRel;
@@ -8,16 +7,6 @@ using Xunit;
 
 public class MonsterTests
 {
-    /// <summary>What Debug.Log printed while the action ran.</summary>
-    private static string Logged(Action action)
-    {
-        var console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { action(); } finally { Console.SetOut(console); }
-        return log.ToString();
-    }
-
     /// <summary>Runs frames with the monster put back in place before each one.</summary>
     private static void HoldMonster(GameScene scene, int frames, Func<int, Vector3> position)
     {
@@ -40,7 +29,7 @@ public class MonsterTests
         Play.Tap(KeyCode.Space);
         Assert.True(Play.RunUntil(() => godzilla.State.Value == GodzillaState.InAir, 60));
 
-        var log = Logged(() => Assert.True(Play.RunUntil(() => scene.State() != GameState.Playing, 1800)));
+        var log = Play.Logged(() => Assert.True(Play.RunUntil(() => scene.State() != GameState.Playing, 1800)));
 
         Assert.Equal(GameState.GameLost, scene.State());
         Assert.True(scene.Monster.transform.position.x < -8);
@@ -54,7 +43,7 @@ public class MonsterTests
     public void PastTheRightEdgeTheGameIsWonAndEachEdgeFiresOnce()
     {
         var scene = Play.Started();
-        var log = Logged(() =>
+        var log = Play.Logged(() =>
         {
             HoldMonster(scene, 5, _ => new Vector3(15, 6, 0));
             HoldMonster(scene, 5, _ => new Vector3(13, 6, 0));
