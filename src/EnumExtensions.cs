@@ -17,8 +17,8 @@ public static class EnumExtensions {
 		}
 
     // Looks up the field named by ToString. A combined flags value or an undefined value has no
-    // such member, so indexing the result throws.
-    var attributes = enumeration.GetType().GetMember(enumeration.ToString())[0].GetCustomAttributes(typeof(TAttribute), false).Cast<TAttribute>().ToArray();
+    // such member, and so no attributes.
+    var attributes = enumeration.GetType().GetMember(enumeration.ToString()).SelectMany(m => m.GetCustomAttributes(typeof(TAttribute), false)).Cast<TAttribute>().ToArray();
 
     return attributes;
 	}

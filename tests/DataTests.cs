@@ -115,11 +115,29 @@ public class DataTests
         map.AddCopier<object, Animal>((s, a) => { });
 
         Assert.Equal("Multiple Converters (Animal, Object) found from Type Dog", Fails(() => map.Convert(new Dog(), typeof(Dog), typeof(string))));
-        Assert.Equal("Multiple Copiers (Animal, Animal) found to Type Dog", Fails(() => map.CopyInto("Rex", typeof(string), new Dog())));
+        Assert.Equal("Multiple Copiers (String, Object) found from Type String", Fails(() => map.CopyInto("Rex", typeof(string), new Dog())));
         Assert.Equal("Can't convert Double to Int32", Fails(() => map.Convert(1.5, typeof(double), typeof(int))));
-        Assert.Equal("Could not find Converter from Type HashSet`1", Fails(() => map.Convert(new HashSet<int>(), typeof(HashSet<int>), typeof(int))));
+        Assert.Equal("Could not find Converter from Type List`1", Fails(() => map.Convert(new HashSet<int>(), typeof(HashSet<int>), typeof(List<int>))));
         Assert.Equal("Can't copy from Int32 into String", Fails(() => map.CopyInto(null, typeof(int), "text")));
         Assert.Equal("Can't copy from String into a null object", Fails(() => map.CopyInto("Rex", typeof(string), null)));
+    }
+
+    [Fact]
+    public void AGenericInputTakesTheRouteByTargetTypeAndACopierGetsOnlyItsOwnType()
+    {
+        var map = new DataMap();
+        map.AddConverter(new GenericListConverter(map));
+        map.AddConverter<IEnumerable<int>, Animal>(numbers => new Dog { Name = string.Join(",", numbers) });
+        map.AddCopier(new ValueToReactivePropertyCopier(map));
+        map.AddCopier<string, Dog>((s, d) => d.Name = s);
+        var numbers = new ReactiveProperty<List<int>>();
+
+        Assert.False(map.CanConvert(typeof(List<int>), typeof(string)));
+        Assert.Equal("1,2", map.Convert<List<int>, Dog>(new List<int> { 1, 2 }).Name);
+        map.CopyInto(new List<int> { 3 }, typeof(List<int>), numbers);
+        Assert.Equal(new[] { 3 }, numbers.Value);
+        Assert.Equal("Can't copy from String into Animal", Fails(() => map.CopyInto("Rex", typeof(string), new Animal())));
+        Assert.Null(typeof(IEntity).GetDefaultValue());
     }
 
     [Fact]
@@ -148,7 +166,7 @@ public class DataTests
         var map = container.Resolve<IDataMap>();
         var anchor = container.Resolve<AnchorEntity.Factory>().Create(false);
 
-        Assert.Equal(typeof(AnchorModel), map.Convert<string, Type>(map.Convert<Type, string>(typeof(AnchorModel))));
+        Assert.Equal(typeof(Dog), map.Convert<string, Type>(map.Convert<Type, string>(typeof(Dog))));
         Assert.Equal(4, map.Convert(new ReactiveProperty<int>(4), typeof(ReactiveProperty<int>), typeof(int)));
         Assert.Equal(4, ((ReactiveProperty<int>)map.Convert(4, typeof(int), typeof(ReactiveProperty<int>))).Value);
         var number = new ReactiveProperty<int>();
@@ -219,7 +237,7 @@ public class DataTests
         player.Points = 120;
         var converter = container.Resolve<JsonConverter>();
         var state = container.Resolve<IGameDataService>().State;
-        var type = typeof(AnchorEntity).FullName + " ";
+        var type = typeof(AnchorEntity).AssemblyQualifiedName + " ";
         Assert.Equal(new[] { type + first.Id, type + second.Id }, state.Entities.Select(e => e.Type + " " + e.Id));
         Assert.Equal("ModelIdentifier=Anchor Neighbor=" + second.Id, Show(state.Entities[0].Models.Single()));
         Assert.Contains("PlayerName=Ada", Show(state.Models.Single()));
@@ -266,11 +284,22 @@ public class DataTests
         Assert.Null(new DataAdapter(new Configuration { Configured = c => { } }).ProcessData(package, V.Model).Get<string>(note));
     }
 
+    [Fact]
+    public void ACompositeAdapterPassesOverAWideAdapterThatStartsBelowTheSource()
+    {
+        var wide = new DataAdapter(new Configuration { SourceVersion = V.Base, Configured = c => c.NewProperty<int>("Wide").WithDefaultValue(1) });
+        var step = new DataAdapter(new Configuration { Configured = c => c.NewProperty<int>("Step").WithDefaultValue(2) });
+
+        var schema = new CompositeDataAdapter(wide, step).ProcessSchema(new DataSchema(V.Version1, new SchemaPropertyInfo[0]), V.Model);
+
+        Assert.Equal("Model Step:Int32", schema.Version + " " + Keys(schema));
+    }
+
     class Configuration : IDataAdapterConfiguration
     {
         public Action<IDataAdapterConfigurator> Configured;
-        public V SourceVersion => V.Version1;
-        public V TargetVersion => V.Model;
+        public V SourceVersion { get; set; } = V.Version1;
+        public V TargetVersion { get; set; } = V.Model;
         public void Configure(IDataAdapterConfigurator config) => Configured(config);
     }
 

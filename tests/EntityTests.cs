@@ -70,6 +70,21 @@ public class EntityTests
     }
 
     [Fact]
+    public void AnEntityWhoseObjectIsDestroyedLeavesTheRegistryAndCompletes()
+    {
+        var scene = GameScene.Load();
+        var plane = Spawner(scene).SpawnFromPool(GGJ2017EntityTypes.Airplane);
+        var completed = false;
+        plane.Subscribe(_ => { }, () => completed = true);
+
+        UnityEngine.Object.Destroy(((Component)plane).gameObject);
+        Engine.Frame();
+
+        Assert.True(completed);
+        Assert.DoesNotContain(plane, scene.Resolve<IEntityRegistryService>().Entities);
+    }
+
+    [Fact]
     public void InjectedDelegatesTakeTheirParametersFromTheEntity()
     {
         var plane = Plane();
@@ -189,6 +204,25 @@ public class EntityTests
         Engine.Frame();
 
         Assert.Equal(new[] { "(4.44, 2.50, 0.00)", "(4.44, 2.50, -9.70)", "(960.00, 540.00, 10.00)" }, points.Select(p => p.Value));
+    }
+
+    [Fact]
+    public void TransformComponentsUnderARotatedParentKeepAndSetTheWorldRotation()
+    {
+        Engine.LoadScene();
+        var (parent, child) = (new GameObject("Parent"), new GameObject("Child"));
+        child.transform.SetParent(parent.transform);
+        parent.transform.rotation = Quaternion.Euler(0, 0, 90);
+        var (three, two) = (child.AddComponent<TransformComponent>(), child.AddComponent<Transform2DComponent>());
+        ProbeScene();
+        Engine.Frames(3);
+
+        Assert.Equal(90, child.transform.rotation.eulerAngles.z, 3);
+        Assert.Equal(90, two.Rotation.Value, 3);
+        two.Rotation.Value = 45;
+        Engine.Frames(3);
+        Assert.Equal(45, child.transform.rotation.eulerAngles.z, 3);
+        Assert.Equal(45, three.Rotation.Value.eulerAngles.z, 3);
     }
 
     [Fact]

@@ -139,6 +139,26 @@ public class InputTests
     }
 
     [Fact]
+    public void ClearingOrReplacingMappingsEndsTheOldOnes()
+    {
+        var a = new InputMapping(new KeyboardControl(KeyCode.A), Control.GenerateImpulse);
+        var (mapped, states) = Watch(a);
+
+        Press(KeyCode.A);
+        mapped.InputMappings.Clear();
+        Release(KeyCode.A);
+        Press(KeyCode.A);
+        Release(KeyCode.A);
+        mapped.InputMappings.Add(a);
+        mapped.InputMappings[0] = new InputMapping(new KeyboardControl(KeyCode.B), Control.GenerateImpulse);
+        Press(KeyCode.A);
+        Release(KeyCode.A);
+        Press(KeyCode.B);
+
+        Assert.Equal(new[] { ControlState.Pressed, ControlState.Released, ControlState.Pressed }, states);
+    }
+
+    [Fact]
     public void GetFromKeyCodeGivesTheControlOfEachKindOfCode()
     {
         var pad = (JoystickControl)InputControl.GetFromKeyCode(KeyCode.Joystick8Button19);

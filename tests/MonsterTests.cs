@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Assets.Code.GGJ2017.Models;
 using Assets.Code.GGJ2017.Values;
 using JalneRel;
@@ -29,7 +30,12 @@ public class MonsterTests
         Play.Tap(KeyCode.Space);
         Assert.True(Play.RunUntil(() => godzilla.State.Value == GodzillaState.InAir, 60));
 
-        var log = Play.Logged(() => Assert.True(Play.RunUntil(() => scene.State() != GameState.Playing, 1800)));
+        var grounded = "";
+        var log = Play.Logged(() => Assert.True(Play.RunUntil(() =>
+        {
+            grounded += godzilla.State.Value == GodzillaState.Grounded ? "G" : ".";
+            return scene.State() != GameState.Playing;
+        }, 1800)));
 
         Assert.Equal(GameState.GameLost, scene.State());
         Assert.True(scene.Monster.transform.position.x < -8);
@@ -37,6 +43,8 @@ public class MonsterTests
         Assert.True(scene.Resolve<ITimerModel>().TimeRemaining.Value > 0);
         Assert.Equal(scene.Monster.transform.position.x, scene.Camera.transform.position.x, 1);
         Assert.True(start.x > scene.Monster.transform.position.x);
+        // Hops come 0.6 to 1.5 s apart, not on every grounded frame.
+        Assert.InRange(grounded.Split('.', StringSplitOptions.RemoveEmptyEntries).Max(g => g.Length), 2, 90);
     }
 
     [Fact]

@@ -1,11 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Code.GGJ2017.Commands;
+using Assets.Code.GGJ2017.Entities;
 using Assets.Code.GGJ2017.Models;
+using Assets.Code.GGJ2017.Values;
 using JalneRel;
 using UniRx;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class WaveTests
 {
@@ -110,5 +113,24 @@ public class WaveTests
         Assert.Contains(false, shaken);
         Assert.Contains(cameraY, y => System.Math.Abs(y - 1) > 0.05f);
         Assert.Equal(1, cameraY.Last(), 3);
+    }
+
+    [Fact]
+    public void ARebuiltCitySendsOneImpulsePerReleaseAndAGoneGeneratorChargesNothing()
+    {
+        var scene = Play.Started();
+        Assert.True(Play.RunUntil(() => scene.Resolve<IImpulseTargetModel>().Target.Value != null, 30));
+        var sent = 0;
+        scene.Resolve<IImpulseTargetModel>().Target.Value.InjectFunc((UniRx.IObservable<SendImpulseCommand> command) => command).Execute().Subscribe(_ => sent++);
+        scene.Resolve<UniRx.IObserver<BuildCityCommand>>().OnNext(new BuildCityCommand(new CityConfiguration { StartPosition = new Vector3(100, 0, 0), Count = 1 }));
+
+        Play.Tap(KeyCode.Space, 10);
+        Assert.Equal(1, sent);
+        Object.Destroy(Object.FindObjectOfType<ImpulseGeneratorEntity>().gameObject);
+        Engine.Frame();
+        Input.Press(KeyCode.Space);
+        Engine.Frames(10);
+
+        Assert.Null(scene.Resolve<IImpulseSourceModel>().PendingImpulse.Value);
     }
 }

@@ -8,9 +8,9 @@ namespace JalneRel
 
         public static IDataMap InstallBaseConverters(this IDataMap dataMap)
         {
-            // Type to string uses FullName. String back to Type uses Type.GetType, which returns
-            // null if the name cannot be resolved.
-            dataMap.AddConverter<Type, string>(type => type.FullName, Type.GetType);
+            // Type to string uses the assembly-qualified name, so Type.GetType finds the type in any
+            // assembly; it returns null if the name cannot be resolved.
+            dataMap.AddConverter<Type, string>(type => type.AssemblyQualifiedName, Type.GetType);
             // Registers element-wise conversion for List<> to List<>.
             dataMap.AddConverter(new GenericListConverter(dataMap));
             return dataMap;

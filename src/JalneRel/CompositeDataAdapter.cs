@@ -112,11 +112,13 @@ namespace JalneRel
           if( adapter.SourceVersion.CompareTo( sourceVersion ) >= 0 )
           {
             if( adapter.TargetVersion.CompareTo( targetVersion ) <= 0 )
+            {
               yield return adapter;
-          }
 
-          // The cursor moves to each visited adapter's target even if that adapter was skipped.
-          sourceVersion = adapter.TargetVersion;
+              // The cursor moves to the target of each adapter that is used.
+              sourceVersion = adapter.TargetVersion;
+            }
+          }
 
           // Stops once the target is reached so that later adapters are not walked.
           if( Equals( sourceVersion, targetVersion ) )
@@ -134,10 +136,11 @@ namespace JalneRel
           if( adapter.TargetVersion.CompareTo( sourceVersion ) <= 0 )
           {
             if( adapter.SourceVersion.CompareTo( targetVersion ) >= 0 )
+            {
               yield return adapter;
+              sourceVersion = adapter.SourceVersion;
+            }
           }
-
-          sourceVersion = adapter.SourceVersion;
 
           if( Equals( sourceVersion, targetVersion ) )
             break;

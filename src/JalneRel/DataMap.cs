@@ -45,8 +45,8 @@ namespace JalneRel
 			object result;
 			if (!Convert(input, fromType, toType, out result, strategy))
 			{
-				// Reached only when no route is found; ambiguous or missing generic matches have
-				// already thrown through the strategy.
+				// Reached only when no route is found; ambiguous matches, and missing generic matches
+				// by target type, have already thrown through the strategy.
 				throw new InvalidOperationException (string.Format ("Can't convert {0} to {1}", fromType.Name, toType.Name));
 			}
 			
@@ -139,11 +139,11 @@ namespace JalneRel
 			var inputType = input == null ? fromType : input.GetType ();
 			var outputType = output == null ? toType : output.GetType ();
 			
-			// Matches copiers whose source is a base of the input and whose target is a subtype of
-			// the output type.
+			// Matches copiers whose source is a base of the input and whose target is a base of the
+			// output type, so the copier gets an object of its own type.
 			var copierMatches = _copiers.Values.Where(c => 
 				c.TypePair.FromType.IsAssignableFrom(inputType) && 
-				outputType.IsAssignableFrom(c.TypePair.ToType));
+				c.TypePair.ToType.IsAssignableFrom(outputType));
 			var matches = copierMatches.ToList();
 
 			// Ambiguity is an error, not a choice; two base-type copiers that both fit block the
@@ -179,10 +179,10 @@ namespace JalneRel
 							string.Join(", ", genericList.Select( c => c.TypePair.FromType.Name).ToArray()), inputType.Name)));
 				}
 				
+				// With no generic copier from the input, the copiers by target type are tried next.
 				if (!genericList.Any())
 				{
-					return copyStrategy.SetError (new InvalidOperationException (
-						string.Format("Could not find Copier from Type {0}", inputType.Name)));
+					return false;
 				}
 				
 				var genericCopier = genericList.Single();
@@ -324,7 +324,8 @@ namespace JalneRel
 			{
 				var genericMatches = _converters.Values.Where(c => 
 					c.TypePair.FromType.IsGenericTypeDefinition && 
-					inputType.IsGenericTypeOf(c.TypePair.FromType));
+					inputType.IsGenericTypeOf(c.TypePair.FromType) && 
+					toType.IsGenericTypeOf(c.TypePair.ToType));
 				var genericList = genericMatches.ToList();
 				
 				if (genericList.Count > 1)
@@ -335,10 +336,11 @@ namespace JalneRel
 							string.Join(", ", genericList.Select( c => c.TypePair.FromType.Name).ToArray()), inputType.Name)));
 				}
 				
+				// With no generic converter from the input, the converters by target type are tried
+				// next.
 				if (!genericList.Any())
 				{
-					return convertStrategy.SetError(new InvalidOperationException (
-						string.Format("Could not find Converter from Type {0}", inputType.Name)));
+					return false;
 				}
 				
 				var genericConverter = genericList.Single();

@@ -56,7 +56,7 @@ namespace JalneRel {
     public override void Destroy() {
       // An inactive entity has already been returned or is being torn down, so a second Destroy
       // call is ignored and it is not queued twice.
-      if (!gameObject.activeInHierarchy) { return; }
+      if (!gameObject.activeSelf) { return; }
 
       if (_pool == null) {
         Dispose();

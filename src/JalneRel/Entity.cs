@@ -46,6 +46,8 @@ namespace JalneRel {
     }
 
     private void OnDestroy() {
+      // An entity whose object goes with its parent or the scene leaves the registry too.
+      Dispose();
       _internalEntityState.Dispose();
     }
 

@@ -25,7 +25,8 @@ namespace JalneRel
                 _controlStates.Add( control, new ReactiveProperty<int>( 0 ) );
             }
 
-            AddSubscription( _inputMappings.ObserveAdd().Subscribe( e =>
+            // A replaced mapping counts as the new one added and the old one removed.
+            AddSubscription( _inputMappings.ObserveAdd().Merge( _inputMappings.ObserveReplace().Select( e => new CollectionAddEvent<InputMapping>( e.Index, e.NewValue ) ) ).Subscribe( e =>
             {
                 var mapping = e.Value;
                 // A mapping is keyed by reference; adding the same instance twice throws.
@@ -74,7 +75,7 @@ namespace JalneRel
                 } );
             } ) );
 
-            AddSubscription( _inputMappings.ObserveRemove().Subscribe( e =>
+            AddSubscription( _inputMappings.ObserveRemove().Merge( _inputMappings.ObserveReplace().Select( e => new CollectionRemoveEvent<InputMapping>( e.Index, e.OldValue ) ) ).Subscribe( e =>
             {
                 Action action;
                 // Removing a mapping that was never tracked does nothing.
@@ -83,6 +84,17 @@ namespace JalneRel
                     _disposeActions.Remove( e.Value );
                     action();
                 }
+            } ) );
+
+            // Clearing the collection tears down every mapping, as removing each would.
+            AddSubscription( _inputMappings.ObserveReset().Subscribe( _ =>
+            {
+                foreach ( var action in _disposeActions.Values )
+                {
+                    action();
+                }
+
+                _disposeActions.Clear();
             } ) );
 
             // When the service is disposed, every live mapping is torn down and the counters are

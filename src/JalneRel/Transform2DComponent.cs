@@ -27,11 +27,9 @@ namespace JalneRel
         .Where(pos => pos != transform.position.GetXY())
         .Subscribe(pos => transform.position = pos);
 
-      Rotation = AddSubscription(transform.ObserveEveryValueChanged(t => t.localRotation.eulerAngles.z, FrameCountType.FixedUpdate)
+      Rotation = AddSubscription(transform.ObserveEveryValueChanged(t => t.rotation.eulerAngles.z, FrameCountType.FixedUpdate)
         .ToWritableReactiveProperty());
 
-      // Reads local rotation but writes world rotation, so under a rotated parent a write-back can
-      // differ from the sampled value.
       Rotation.TakeUntilDestroy(this)
         .Where(rot => rot != transform.rotation.eulerAngles.z)
         .Subscribe(rot => transform.rotation = Quaternion.Euler(0, 0, rot));
@@ -41,7 +39,7 @@ namespace JalneRel
 
       Scale.TakeUntilDestroy(this)
         .Where(scale => scale != transform.localScale.GetXY())
-        .Subscribe(scale => transform.localScale = scale);
+        .Subscribe(scale => transform.localScale = new Vector3(scale.x, scale.y, transform.localScale.z));
     }
   }
 }

@@ -26,11 +26,9 @@ namespace JalneRel
         .Where(pos => pos != transform.position)
         .Subscribe(pos => transform.position = pos);
 
-      Rotation = AddSubscription(transform.ObserveEveryValueChanged(t => t.localRotation, FrameCountType.FixedUpdate)
+      Rotation = AddSubscription(transform.ObserveEveryValueChanged(t => t.rotation, FrameCountType.FixedUpdate)
         .ToWritableReactiveProperty());
 
-      // Compares against world rotation though the property samples local rotation, so under a
-      // rotated parent every sampled value passes the filter.
       Rotation.TakeUntilDestroy(this)
         .Where(rot => rot != transform.rotation)
         .Subscribe(rot => transform.rotation = rot);

@@ -22,7 +22,7 @@ namespace JalneRel
                 throw new Exception("Cannot get default value of generic type definition.");
             }
 
-            return (t.IsClass) ? null : Activator.CreateInstance(t);
+            return (t.IsClass || t.IsInterface) ? null : Activator.CreateInstance(t);
         }
 
         public static bool IsGenericTypeOf(this Type t, Type genericDefinition)

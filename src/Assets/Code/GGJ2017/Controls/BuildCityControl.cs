@@ -17,6 +17,9 @@ namespace Assets.Code.GGJ2017.Controls
     /// </summary>
     public class BuildCityControl : SubscriberBase
     {
+        // Holds the current city's impulse subscription; a later build replaces it.
+        private readonly SerialDisposable _emitImpulseSubscription = new SerialDisposable();
+
         [Inject]
         public void Setup(
             ISpawnEntityService<GGJ2017EntityTypes> spawnEntityService,
@@ -26,6 +29,7 @@ namespace Assets.Code.GGJ2017.Controls
             IObservable<EmitImpulseCommand> emitImpulseCommand,
             IImpulseTargetModel impulseTargetModel)
         {
+            AddSubscription(_emitImpulseSubscription);
             AddSubscription(buildCityCommand.Subscribe(command =>
             {
                 BuildCity(spawnEntityService, cityModel, command.Configuration, initializeBuildingsCommand, emitImpulseCommand, impulseTargetModel);
@@ -99,7 +103,7 @@ namespace Assets.Code.GGJ2017.Controls
 
             // Emits are ignored until a target exists; the impulse starts with the target's left
             // neighbour as its source.
-            emitImpulseCommand
+            _emitImpulseSubscription.Disposable = emitImpulseCommand
                 .WithLatestFrom(impulseTargetModel.Target.WhereNotNull(), (command, target) => new { Command = command, Target = target })
                 .Subscribe(commandAndTarget =>
                 {

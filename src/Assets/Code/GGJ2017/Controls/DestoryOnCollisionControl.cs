@@ -19,7 +19,7 @@ namespace Assets.Code.GGJ2017.Controls
                 .Subscribe((data) =>
                 {
                     data.SourceEntity.Destroy();
-                });
+                }).AddTo(Subscriptions);
         }
     }
 }

@@ -8,7 +8,7 @@ using JalneRel;
 
 namespace Assets.Code.GGJ2017.Controls
 {
-	public class InputToImpulseControl
+	public class InputToImpulseControl : SubscriberBase
 	{
 		[Inject]
 		public void Setup(
@@ -23,7 +23,8 @@ namespace Assets.Code.GGJ2017.Controls
 				.CombineLatest(mappedInputService.GetControlState(Control.GenerateImpulse), (_, s) => s)
 				.Where(s => s == ControlState.Pressed)
 				.Select(_ => Time.deltaTime)
-				.Subscribe(deltaTime => impulseSourceModel.PendingImpulse.Value = IncrementImpulse(impulseSourceModel.PendingImpulse.Value, deltaTime, config));
+				.Subscribe(deltaTime => impulseSourceModel.PendingImpulse.Value = IncrementImpulse(impulseSourceModel.PendingImpulse.Value, deltaTime, config))
+				.AddTo(Subscriptions);
 
 			mappedInputService
 				.GetControlState(Control.GenerateImpulse)
@@ -37,7 +38,7 @@ namespace Assets.Code.GGJ2017.Controls
 						emitImpulseCommand.OnNext(new EmitImpulseCommand(impulseSourceModel.PendingImpulse.Value.Value.Magnitude));
 						impulseSourceModel.PendingImpulse.Value = null;
 					}
-				});
+				}).AddTo(Subscriptions);
 		}
 
 		/// <summary>

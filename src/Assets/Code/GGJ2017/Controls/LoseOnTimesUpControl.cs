@@ -15,7 +15,7 @@ namespace Assets.Code.GGJ2017.Controls
 			// changes; only a Playing round can be lost this way.
 			timerModel.TimesUp.CombineLatest(gameStateModel.State.DelayFrame(1), (expired, state) => new {Expired = expired, State = state})
 				.Where(o => o.Expired && o.State == GameState.Playing)
-				.Subscribe(_ => gameStateModel.State.Value = GameState.GameLost);
+				.Subscribe(_ => gameStateModel.State.Value = GameState.GameLost).AddTo(Subscriptions);
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace Assets.Code.GGJ2017.Controls
 					// angular velocity, scaled small so the correction is gentle.
 					var deltaAngularVelocity = (o.Rotation - o.AngularVelocity) * .0003f;
 					rigidBodyComponent.AddDeltaAngularVelocity(deltaAngularVelocity);
-				});
+				}).AddTo(Subscriptions);
 		}
 	}
 }

@@ -50,17 +50,17 @@ namespace Assets.Code.GGJ2017.Controls
                     if ((nextJump -= Time.deltaTime) < 0)
                     {
                         nextJump = UnityEngine.Random.Range(0.6f, 1.5f);
-                    }
 
-                    // The hop depends only on the grounded check, not on nextJump, so a velocity
-                    // change is added on every frame the monster is grounded.
-                    if (godzillaStateModel.State.Value == GodzillaState.Grounded)
-                    {
-                        // Leftward by 0.5 to 1 and upward by 1x to 3x the aggression multiplier,
-                        // which is 2.5 to 7.5 with the default 2.5.
-                        rigidbodyComponent.AddDeltaVelocity(new Vector2(UnityEngine.Random.Range(-1f, -0.5f), UnityEngine.Random.Range(1f * godzillaStateModel.AggressionMultiplier.Value, 3f * godzillaStateModel.AggressionMultiplier.Value)));
+                        // The hop comes only when nextJump runs out, and only if the monster is
+                        // grounded then.
+                        if (godzillaStateModel.State.Value == GodzillaState.Grounded)
+                        {
+                            // Leftward by 0.5 to 1 and upward by 1x to 3x the aggression multiplier,
+                            // which is 2.5 to 7.5 with the default 2.5.
+                            rigidbodyComponent.AddDeltaVelocity(new Vector2(UnityEngine.Random.Range(-1f, -0.5f), UnityEngine.Random.Range(1f * godzillaStateModel.AggressionMultiplier.Value, 3f * godzillaStateModel.AggressionMultiplier.Value)));
+                        }
                     }
-                });
+                }).AddTo(Subscriptions);
         }
     }
 }
