@@ -121,10 +121,12 @@ public class WaveTests
         var scene = Play.Started();
         Assert.True(Play.RunUntil(() => scene.Resolve<IImpulseTargetModel>().Target.Value != null, 30));
         var sent = 0;
-        scene.Resolve<IImpulseTargetModel>().Target.Value.InjectFunc((UniRx.IObservable<SendImpulseCommand> command) => command).Execute().Subscribe(_ => sent++);
+        var next = scene.Resolve<IImpulseTargetModel>().Target.Value.InjectFunc((IBuildingModel building) => building.RightNeighbor.Value).Execute();
+        next.InjectFunc((UniRx.IObservable<SendImpulseCommand> command) => command).Execute().Subscribe(_ => sent++);
         scene.Resolve<UniRx.IObserver<BuildCityCommand>>().OnNext(new BuildCityCommand(new CityConfiguration { StartPosition = new Vector3(100, 0, 0), Count = 1 }));
 
         Play.Tap(KeyCode.Space, 10);
+        Engine.Frames(30);
         Assert.Equal(1, sent);
         Object.Destroy(Object.FindObjectOfType<ImpulseGeneratorEntity>().gameObject);
         Engine.Frame();

@@ -46,9 +46,10 @@ namespace JalneRel {
     }
 
     private void OnDestroy() {
-      // An entity whose object goes with its parent or the scene leaves the registry too.
-      Dispose();
       _internalEntityState.Dispose();
+      // An entity whose object goes with its parent or the scene leaves the registry too; its
+      // state, disposed first, sends no Destroyed for it.
+      Dispose();
     }
 
     public System.IDisposable Subscribe(UniRx.IObserver<Unit> observer) {

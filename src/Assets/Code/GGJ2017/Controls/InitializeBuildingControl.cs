@@ -11,6 +11,9 @@ namespace Assets.Code.GGJ2017.Controls
 {
 	public class InitializeBuildingControl : SubscriberBase
 	{
+		// Holds the impulse subscription of the latest init command; a later one replaces it.
+		private readonly SerialDisposable _impulseSubscription = new SerialDisposable();
+
 		[Inject]
 		public void Setup(
 			UniRx.IObservable<InitializeCityCommand> initializeCommand,
@@ -21,6 +24,7 @@ namespace Assets.Code.GGJ2017.Controls
 			BuildingConfiguration config,
 			UniRx.IObserver<BuildingMovedCommand> buildingMovedCommand)
 		{
+			AddSubscription(_impulseSubscription);
 			AddSubscription(
 				initializeCommand.Subscribe(command => InitializeBuilding(buildingModel, rigidbodyComponent, impulseCommand, buildingEntity, config, buildingMovedCommand)));
 		}
@@ -33,9 +37,9 @@ namespace Assets.Code.GGJ2017.Controls
 			BuildingConfiguration config,
 			UniRx.IObserver<BuildingMovedCommand> buildingMovedCommand)
 		{
-			// Every init command adds another impulse subscription, so initializing the city twice
-			// makes each impulse apply and propagate twice.
-			AddSubscription(
+			// Each init command replaces the impulse subscription, so an impulse applies and
+			// propagates once however often the city is initialized.
+			_impulseSubscription.Disposable =
 				impulseCommand.Subscribe(command =>
 				{
 					// Push upward first, then schedule the hand-off to the opposite neighbor, then
@@ -43,7 +47,7 @@ namespace Assets.Code.GGJ2017.Controls
 					ApplyImpulse(command, rigidbodyComponent);
 					PropagateImpulse(command, buildingModel, buildingEntity, config);
 					buildingMovedCommand.OnNext(new BuildingMovedCommand(command.Magnitude, buildingEntity));
-				}));
+				});
 		}
 
 		private void ApplyImpulse(SendImpulseCommand command, IRigidbody2DComponent rigidbodyComponent)
