@@ -86,8 +86,7 @@ namespace JalneRel
                 }
             } ) );
 
-            // Clearing the collection tears down every mapping, as removing each would.
-            AddSubscription( _inputMappings.ObserveReset().Subscribe( _ =>
+            Action releaseAll = () =>
             {
                 foreach ( var action in _disposeActions.Values )
                 {
@@ -95,19 +94,14 @@ namespace JalneRel
                 }
 
                 _disposeActions.Clear();
-            } ) );
+            };
+
+            // Clearing the collection tears down every mapping, as removing each would.
+            AddSubscription( _inputMappings.ObserveReset().Subscribe( _ => releaseAll() ) );
 
             // When the service is disposed, every live mapping is torn down and the counters are
             // released.
-            AddSubscription( new UsingDisposable( () =>
-            {
-                foreach ( var action in _disposeActions.Values )
-                {
-                    action();
-                }
-
-                _disposeActions.Clear();
-            } ) );
+            AddSubscription( new UsingDisposable( releaseAll ) );
         }
 
         public IReactiveCollection<InputMapping> InputMappings { get { return _inputMappings; } }
