@@ -18,8 +18,6 @@ public static class EnumExtensions {
 
     // Looks up the field named by ToString. A combined flags value or an undefined value has no
     // such member, and so no attributes.
-    var attributes = enumeration.GetType().GetMember(enumeration.ToString()).SelectMany(m => m.GetCustomAttributes(typeof(TAttribute), false)).Cast<TAttribute>().ToArray();
-
-    return attributes;
+    return enumeration.GetType().GetMember(enumeration.ToString()).SelectMany(m => m.GetCustomAttributes(typeof(TAttribute), false)).Cast<TAttribute>().ToArray();
 	}
 }

@@ -12,7 +12,7 @@ using UnityEngine;
 using Xunit;
 using Zenject;
 
-// Framework entities and helpers (issue 8), in the game's scene or a small one on SceneInstaller.
+// Framework entities and helpers, in the game's scene or a small one on SceneInstaller.
 public class EntityTests
 {
     static ISpawnEntityService<GGJ2017EntityTypes> Spawner(GameScene scene) => scene.Resolve<ISpawnEntityService<GGJ2017EntityTypes>>();

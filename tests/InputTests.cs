@@ -6,7 +6,7 @@ using UniRx;
 using UnityEngine;
 using Xunit;
 
-// Framework input (issue 8), as the game's scene binds it. Update streams start a frame after subscribing.
+// Framework input, as the game's scene binds it. Update streams start a frame after subscribing.
 public class InputTests
 {
     static void Press(KeyCode key) { Input.Press(key); Engine.Frame(); }

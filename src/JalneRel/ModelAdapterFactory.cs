@@ -11,9 +11,9 @@ namespace JalneRel
     {
         #region PUBLIC INTERFACE
 
-        public ModelAdapterFactory(IResolver _resolver, IGenericTypeFactory genericTypeFactory)
+        public ModelAdapterFactory(IResolver resolver, IGenericTypeFactory genericTypeFactory)
         {
-            _container = _resolver;
+            _resolver = resolver;
             _genericTypeFactory = genericTypeFactory;
         }
 
@@ -33,7 +33,7 @@ namespace JalneRel
                 {
                     // If the resolved object is not an IDataAdapter, the "as" cast yields null.
                     // That null is then cached and returned on every later call.
-                    adapter = _container.Resolve(adapterType) as IDataAdapter;
+                    adapter = _resolver.Resolve(adapterType) as IDataAdapter;
                     _adapters.Add(adapterType, adapter);
                 }
                 return adapter;
@@ -44,7 +44,7 @@ namespace JalneRel
 
         #region PRIVATE MEMBERS
 
-        private IResolver _container;
+        private IResolver _resolver;
         private IGenericTypeFactory _genericTypeFactory;
         private Dictionary<Type, IDataAdapter> _adapters = new Dictionary<Type, IDataAdapter>();
 

@@ -57,13 +57,13 @@ namespace JalneRel
             foreach(var kvp in _modelDataAdapters)
             {
                 var package = kvp.Value.ProcessData(DataPackage.BasePackage, schemaVersion);
-                var modelType = package.Get<string>(SchemaPropertyInfo.ModelSchemaProperty);
-                if(modelType != null)
+                var identifier = package.Get<string>(SchemaPropertyInfo.ModelSchemaProperty);
+                if(identifier != null)
                 {
                     // Add throws if two models produce the same identifier for one version, and
                     // the version is then left unmarked as cached.
-                    _idToModelTypeMap.Add(new KeyValuePair<string, DataSchemaVersion>(modelType, schemaVersion), kvp.Key);
-                    _modelTypeToIDMap.Add(new KeyValuePair<Type, DataSchemaVersion>(kvp.Key, schemaVersion), modelType);
+                    _idToModelTypeMap.Add(new KeyValuePair<string, DataSchemaVersion>(identifier, schemaVersion), kvp.Key);
+                    _modelTypeToIDMap.Add(new KeyValuePair<Type, DataSchemaVersion>(kvp.Key, schemaVersion), identifier);
                 }
             }
             // The version is marked only after both maps are filled.

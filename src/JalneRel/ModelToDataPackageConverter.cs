@@ -44,18 +44,18 @@ namespace JalneRel
 
 			// Pairs each non-ignored schema entry with the model property of the same name;
 			// GetProperty gives null when the name has no property.
-			KeyValuePair<SchemaPropertyInfo, PropertyInfo> [] propertyInfo = schema
+			KeyValuePair<SchemaPropertyInfo, PropertyInfo> [] properties = schema
 				.Where (p => (p.Tags & SchemaPropertyTags.Ignore) == 0)
 				.Select (p => new KeyValuePair<SchemaPropertyInfo, PropertyInfo>(p, modelType.GetProperty(p.Key) )).ToArray();
 
 			// The result schema lists only the non-ignored entries.
 			var resultSchema = new DataSchema (DataSchemaVersion.Model, 
-				propertyInfo.Select (kvp => kvp.Key));
+				properties.Select (kvp => kvp.Key));
 
 			// Ignored entries are still added, after the read values, holding their type's default
 			// value.
 			var dataPackage = new DataPackage (resultSchema,
-				propertyInfo.Select (kvp => new KeyValuePair<SchemaPropertyInfo, object> (kvp.Key, GetPropertyValue (kvp.Value, kvp.Key.Type, model)))
+				properties.Select (kvp => new KeyValuePair<SchemaPropertyInfo, object> (kvp.Key, GetPropertyValue (kvp.Value, kvp.Key.Type, model)))
 					.Concat(schema
 						.Where (p => (p.Tags & SchemaPropertyTags.Ignore) == SchemaPropertyTags.Ignore)
 						.Select (p => new KeyValuePair<SchemaPropertyInfo, object> (p, p.Type.GetDefaultValue())))

@@ -58,12 +58,12 @@ namespace JalneRel
             } );
         }
 
-        private void InstallWithBindMethod( TypeOfPrefab entityPrefab, MethodInfo bindMethod )
+        private void InstallWithBindMethod( TypeOfPrefab prefab, MethodInfo bindMethod )
         {
-            var args = new object[ ] { Container, entityPrefab.Prefab, entityPrefab.Group };
+            var args = new object[ ] { Container, prefab.Prefab, prefab.Group };
             // Calls BindEntity<T> or BindEffect<T> with the prefab's TypeOf as T; Container is
             // passed as the argument array's first element because the extension method is static.
-            bindMethod.MakeGenericMethod( entityPrefab.TypeOf ).Invoke( Container, args );
+            bindMethod.MakeGenericMethod( prefab.TypeOf ).Invoke( Container, args );
         }
 
         protected abstract void InstallServices();
