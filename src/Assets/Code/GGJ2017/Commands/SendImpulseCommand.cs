@@ -10,12 +10,9 @@ namespace Assets.Code.GGJ2017.Commands
         public readonly float Magnitude;
         public readonly IEntity Source;
 
-        /// <summary>
-        /// The amplitude argument is stored as Magnitude.
-        /// </summary>
-        public SendImpulseCommand(float amplitude, IEntity source)
+        public SendImpulseCommand(float magnitude, IEntity source)
         {
-            Magnitude = amplitude;
+            Magnitude = magnitude;
             Source = source;
         }
     }

@@ -8,7 +8,7 @@ namespace Assets.Code.GGJ2017.Components
     /// </summary>
     public class EntityVisibilityTestComponent : MonoSubscriberBase, IEntityVisibilityTestComponent
     {
-        public bool IsEntityVisibly(IEntity entity)
+        public bool IsEntityVisible(IEntity entity)
         {
             // Entities without a renderer component cannot supply bounds and count as not visible.
             var bounds = entity.InjectFunc(GetBounds());

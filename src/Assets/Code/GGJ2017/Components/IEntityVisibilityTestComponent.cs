@@ -7,6 +7,6 @@ namespace Assets.Code.GGJ2017.Components
         /// <summary>
         /// Tests one entity per call; checking many entities means one call each.
         /// </summary>
-        bool IsEntityVisibly(IEntity entity);
+        bool IsEntityVisible(IEntity entity);
     }
 }

@@ -25,14 +25,14 @@ namespace Assets.Code.GGJ2017.Controls
             ISpawnEntityService<GGJ2017EntityTypes> spawnEntityService,
             ICityModel cityModel,
             IObservable<BuildCityCommand> buildCityCommand,
-            IObserver<InitializeCityCommand> initializeBuildingsCommand,
+            IObserver<InitializeCityCommand> initializeCityCommand,
             IObservable<EmitImpulseCommand> emitImpulseCommand,
             IImpulseTargetModel impulseTargetModel)
         {
             AddSubscription(_emitImpulseSubscription);
             AddSubscription(buildCityCommand.Subscribe(command =>
             {
-                BuildCity(spawnEntityService, cityModel, command.Configuration, initializeBuildingsCommand, emitImpulseCommand, impulseTargetModel);
+                BuildCity(spawnEntityService, cityModel, command.Configuration, initializeCityCommand, emitImpulseCommand, impulseTargetModel);
             }));
         }
 
@@ -40,7 +40,7 @@ namespace Assets.Code.GGJ2017.Controls
         /// Resulting chain: left anchor, Count buildings, right anchor, each linked to its
         /// neighbours.
         /// </summary>
-        private void BuildCity(ISpawnEntityService<GGJ2017EntityTypes> spawnEntityService, ICityModel cityModel, CityConfiguration config, IObserver<InitializeCityCommand> initializeBuildingsCommand, IObservable<EmitImpulseCommand> emitImpulseCommand, IImpulseTargetModel impulseTargetModel)
+        private void BuildCity(ISpawnEntityService<GGJ2017EntityTypes> spawnEntityService, ICityModel cityModel, CityConfiguration config, IObserver<InitializeCityCommand> initializeCityCommand, IObservable<EmitImpulseCommand> emitImpulseCommand, IImpulseTargetModel impulseTargetModel)
         {
             var leftAnchor = spawnEntityService.SpawnFromFactory(GGJ2017EntityTypes.Anchor);
             leftAnchor.InjectAction(PlaceBuilding(config.StartPosition)).Execute();
@@ -65,10 +65,10 @@ namespace Assets.Code.GGJ2017.Controls
                 var buildingType = buildingTypes[Random.Range(0, buildingTypes.Length)];
                 var building = spawnEntityService.SpawnFromPool(buildingType);
 
-                // Offset is uniform in [Min, Max); e.g. Min -1 and Max 2 give dx 3 and offsets
+                // Offset is uniform in [Min, Max); e.g. Min -1 and Max 2 give a range of 3 and offsets
                 // from -1 up to 2.
-                var dx = config.BuildingOffset.Max - config.BuildingOffset.Min;
-                var offset = new Vector3(0, (float)rand.NextDouble() * dx + config.BuildingOffset.Min, 0);
+                var offsetRange = config.BuildingOffset.Max - config.BuildingOffset.Min;
+                var offset = new Vector3(0, (float)rand.NextDouble() * offsetRange + config.BuildingOffset.Min, 0);
 
                 // Building i sits at StartPosition + Spacing*(i+1), leaving slot 0 for the left
                 // anchor.
@@ -114,7 +114,7 @@ namespace Assets.Code.GGJ2017.Controls
             // initialization.
             Observable.NextFrame().Subscribe(_ =>
             {
-                initializeBuildingsCommand.OnNext(new InitializeCityCommand());
+                initializeCityCommand.OnNext(new InitializeCityCommand());
             });
         }
 

@@ -17,7 +17,7 @@ namespace Assets.Code.GGJ2017.Controls
 			IEntityVisibilityTestComponent visibilityTestComponent)
 		{
 			buildingMoved
-				.Where(command => visibilityTestComponent.IsEntityVisibly(command.Source))
+				.Where(command => visibilityTestComponent.IsEntityVisible(command.Source))
 				.Select(command => new CameraShakeCommand(command.Magnitude * .5f/ generatorConfig.Max))
 				.Subscribe(cameraShake)
 				.AddTo(Subscriptions);

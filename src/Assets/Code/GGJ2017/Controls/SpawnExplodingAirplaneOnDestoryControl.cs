@@ -22,7 +22,7 @@ namespace Assets.Code.GGJ2017.Controls
 			// Only destructions the player can see get an effect and a shake.
 			entity.EntityState
 				.Where(s => s == EntityState.Destroyed)
-				.Where(s => visibilityTestComponent.IsEntityVisibly(entity))
+				.Where(s => visibilityTestComponent.IsEntityVisible(entity))
 				.Subscribe(_ => SpawnDeathEffect(transformComponent, rigidbodyComponent, cameraShakeCommand, deathEffects));
 		}
 
@@ -48,14 +48,14 @@ namespace Assets.Code.GGJ2017.Controls
 
 		private System.Action<IEffect> DestroyOnDelay(double delaySeconds)
 		{
-			return entity => Observable.ReturnUnit().Delay(System.TimeSpan.FromSeconds(delaySeconds)).Subscribe(_ => entity.Destroy());
+			return effect => Observable.ReturnUnit().Delay(System.TimeSpan.FromSeconds(delaySeconds)).Subscribe(_ => effect.Destroy());
 		}
 
-		private System.Action<IExplodeAirplanePresenter> ApplyVelocity(UnityEngine.Vector2 deltaV)
+		private System.Action<IExplodeAirplanePresenter> ApplyVelocity(UnityEngine.Vector2 velocity)
 		{
-			return explode =>
+			return presenter =>
 			{
-				explode.SetInitialVelocity(deltaV);
+				presenter.SetInitialVelocity(velocity);
 			};
 		}
 	}

@@ -33,7 +33,7 @@ namespace Assets.Code.GGJ2017.Controls
             // Ordering by x ascending makes the first element the leftmost visible building; with
             // no visible buildings FirstOrDefault sets the target to null.
             impulseTargetModel.Target.Value = cityModel.Buildings
-                .Where(building => visibilityTestComponent.IsEntityVisibly(building))
+                .Where(building => visibilityTestComponent.IsEntityVisible(building))
                 .OrderBy(building => building.InjectFunc(GetXCoord()).Execute())
                 .FirstOrDefault();
         }
