@@ -193,9 +193,9 @@ namespace JalneRel
       public bool Equals( IDataSchema other )
       {
         // The inner comparison wraps the other schema with the inner schema's version, so only the
-        // properties are compared there. This assumes the inner schema implements IVersioned.
+        // properties are compared there.
         return Equals( Version, other.Version ) && Count == other.Count &&
-          _schema.Equals( new DataSchemaWrapper( other, ( (IVersioned)_schema ).Version ) );
+          _schema.Equals( new DataSchemaWrapper( other, _schema.Version ) );
       }
 
       public IEnumerator<SchemaPropertyInfo> GetEnumerator()

@@ -25,11 +25,11 @@ namespace JalneRel
       SourceVersion = configuration.SourceVersion;
       TargetVersion = configuration.TargetVersion;
 
-      var adapter = new DataAdapterConfigurator();
-      configuration.Configure( adapter );
+      var configurator = new DataAdapterConfigurator();
+      configuration.Configure( configurator );
 
       // Perform dependency resolution so that adapters run in order.
-      var adapters = adapter.GetAdapters();
+      var adapters = configurator.GetAdapters();
       // ToDictionary throws if two adapters write the same target property.
       var adaptersByTarget = adapters
         .Where( a => a.TargetProperty != null )

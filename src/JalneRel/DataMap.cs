@@ -33,10 +33,10 @@ namespace JalneRel
 		{
 			// The dry-run strategy never calls a converter and turns errors into false, so this
 			// only reports whether a route exists.
-			object d;
+			object output;
 			var strategy = new DryRunConvertStrategy ();
 			// With a null input, lookup uses fromType instead of a runtime type.
-			return Convert(null, fromType, toType, out d, strategy);
+			return Convert(null, fromType, toType, out output, strategy);
 		}
 		
 		public object Convert(object input, Type fromType, Type toType)
@@ -96,11 +96,9 @@ namespace JalneRel
 		
 		private bool CopyInto(object input, Type fromType, object output, Type toType, ICopyStrategy strategy)
 		{
-			var result = CopyIntoByTypePair(input, fromType, output, toType, strategy) ||
+			return CopyIntoByTypePair(input, fromType, output, toType, strategy) ||
 				CopyIntoByFromType(input, fromType, output, toType, strategy)  ||
 				CopyIntoByToType(input, fromType, output, toType, strategy);
-
-			return result;
 		}
 		
 		private bool CopyIntoByTypePair(object input, Type fromType, object output, Type toType, ICopyStrategy copyStrategy)

@@ -16,7 +16,7 @@ namespace JalneRel {
     /// </summary>
     [Inject] public void Setup() {
       _internalEffectState.Value = JalneRel.EffectState.Active;
-      _entitySubject             = new Subject<Unit>();
+      _effectSubject             = new Subject<Unit>();
     }
 
     /// <summary>
@@ -24,10 +24,10 @@ namespace JalneRel {
     /// use. Calling it a second time only sets the state again.
     /// </summary>
     public void Dispose() {
-      if (_entitySubject != null) {
-        _entitySubject.OnCompleted();
-        _entitySubject.Dispose();
-        _entitySubject = null;
+      if (_effectSubject != null) {
+        _effectSubject.OnCompleted();
+        _effectSubject.Dispose();
+        _effectSubject = null;
       }
 
       _internalEffectState.Value = JalneRel.EffectState.Destroyed;
@@ -42,7 +42,7 @@ namespace JalneRel {
     public System.IDisposable Subscribe(UniRx.IObserver<Unit> observer) {
       // Throws if called after Dispose and before the next Setup, because the subject is null
       // then.
-      return _entitySubject.Subscribe(observer);
+      return _effectSubject.Subscribe(observer);
     }
 
     public void Activate() {
@@ -76,8 +76,8 @@ namespace JalneRel {
     /// parameter could not be resolved.
     /// </summary>
     public InjectedAction InjectAction(Delegate action) {
-      var func = Container.TryToInjectActionDelegate(action);
-      return new InjectedAction(func, this);
+      var injectedAction = Container.TryToInjectActionDelegate(action);
+      return new InjectedAction(injectedAction, this);
     }
 
     public InjectedFunc<TResult> InjectFunc<TResult>(Delegate function) {
@@ -88,7 +88,7 @@ namespace JalneRel {
     #region Private Members
     private ReactiveProperty<EffectState> _internalEffectState = new ReactiveProperty<EffectState>(JalneRel.EffectState.Active);
 
-    private Subject<Unit> _entitySubject;
+    private Subject<Unit> _effectSubject;
     #endregion
   }
 }

@@ -22,20 +22,18 @@ namespace JalneRel {
         // A reused effect is activated here. A newly created one is not, since injection has
         // already called Setup.
         if (_queue.Any()) {
-          var entity = _queue.Dequeue();
-          entity.Activate();
-          return entity;
+          var effect = _queue.Dequeue();
+          effect.Activate();
+          return effect;
         }
 
-        var newEffect = _factory.Create();
-
-        return newEffect;
+        return _factory.Create();
       }
 
-      public void Return(IPooledEffect entity) {
+      public void Return(IPooledEffect effect) {
         // Deactivating before queueing means every queued effect is inactive and disposed.
-        entity.Deactivate();
-        _queue.Enqueue(entity);
+        effect.Deactivate();
+        _queue.Enqueue(effect);
       }
     }
 

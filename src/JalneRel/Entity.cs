@@ -83,8 +83,8 @@ namespace JalneRel {
     public abstract void Destroy();
 
     public InjectedAction InjectAction(Delegate action) {
-      var func = Container.TryToInjectActionDelegate(action);
-      return new InjectedAction(func, this);
+      var injectedAction = Container.TryToInjectActionDelegate(action);
+      return new InjectedAction(injectedAction, this);
     }
 
     public InjectedFunc<TResult> InjectFunc<TResult>(Delegate function) {

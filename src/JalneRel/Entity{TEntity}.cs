@@ -14,7 +14,7 @@ namespace JalneRel {
         // With pooled set to false, Destroy destroys the GameObject instead of returning it to a
         // pool.
         if (!pooled) {
-          ((Entity<TEntity>)entity)._pool = null;
+          entity._pool = null;
         }
 
         return entity;
@@ -35,9 +35,7 @@ namespace JalneRel {
           return entity;
         }
 
-        var newEntity = _factory.Create(entityId);
-
-        return newEntity;
+        return _factory.Create(entityId);
       }
 
       /// <summary>

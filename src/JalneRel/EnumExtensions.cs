@@ -15,7 +15,7 @@ namespace JalneRel
         {
             // The member is found by its name, so a value that is not a named enum member makes
             // First() throw.
-            return ( TypeOfAttribute )typeof( TEnum ).GetMember( enumValue.ToString() ).First().GetCustomAttributes( typeof( TypeOfAttribute ), false ).OfType<TypeOfAttribute>().FirstOrDefault();
+            return typeof( TEnum ).GetMember( enumValue.ToString() ).First().GetCustomAttributes( typeof( TypeOfAttribute ), false ).OfType<TypeOfAttribute>().FirstOrDefault();
         }
 
         /// <summary>

@@ -80,11 +80,11 @@ namespace JalneRel
             private IModelAdapterFactory _adapterFactory;
             private IDataMap _dataMap;
 
-            public ModelCopier( IDataMap dataMap, IModelIdentifierMap modelIdentifier, System.Collections.Generic.IEnumerable<IDataPackage> dataPackages, IModelAdapterFactory adapterFactory )
+            public ModelCopier( IDataMap dataMap, IModelIdentifierMap modelIdentifierMap, System.Collections.Generic.IEnumerable<IDataPackage> dataPackages, IModelAdapterFactory adapterFactory )
             {
                 _dataMap = dataMap;
                 // Keyed by model type; two packages for the same type make ToDictionary throw.
-                _dataPackages = dataPackages.ToDictionary( p => modelIdentifier.GetModelTypeFromIdentifier( p.Get<string>( SchemaPropertyInfo.ModelSchemaProperty ), p.Schema.Version ) );
+                _dataPackages = dataPackages.ToDictionary( p => modelIdentifierMap.GetModelTypeFromIdentifier( p.Get<string>( SchemaPropertyInfo.ModelSchemaProperty ), p.Schema.Version ) );
                 _adapterFactory = adapterFactory;
             }
 
@@ -100,19 +100,19 @@ namespace JalneRel
                     dataPackage = _adapterFactory.GetModelAdapter( modelType ).ProcessData( dataPackage, DataSchemaVersion.Model );
                     foreach ( var property in dataPackage.Schema.Where( p => ( p.Tags & SchemaPropertyTags.Ignore ) == 0 ) )
                     {
-                        // Each schema key must name a public property on the model, or field is
+                        // Each schema key must name a public property on the model, or modelProperty is
                         // null and the next lines throw.
-                        var field = modelType.GetProperty( property.Key );
+                        var modelProperty = modelType.GetProperty( property.Key );
                         var value = dataPackage.Get<object>( property );
                         // A property with no public setter is filled in place on its existing
                         // object rather than replaced.
-                        if ( field.GetSetMethod( nonPublic: false ) == null )
+                        if ( modelProperty.GetSetMethod( nonPublic: false ) == null )
                         {
-                            _dataMap.CopyInto( value, property.Type, field.GetValue( model, null ) );
+                            _dataMap.CopyInto( value, property.Type, modelProperty.GetValue( model, null ) );
                         }
                         else
                         {
-                            field.SetValue( model, _dataMap.Convert( value, property.Type, field.PropertyType ), null );
+                            modelProperty.SetValue( model, _dataMap.Convert( value, property.Type, modelProperty.PropertyType ), null );
                         }
                     }
                 }

@@ -14,6 +14,6 @@ namespace JalneRel
       void AddForce(Vector2 force);
       void AddDeltaVelocity(Vector2 deltaV);
       void AddTorque(float torque);
-      void AddDeltaAngularVelocity(float angularVelocity);
+      void AddDeltaAngularVelocity(float deltaAngularVelocity);
    }
 }

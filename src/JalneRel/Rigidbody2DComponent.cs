@@ -48,9 +48,9 @@ namespace JalneRel
       _rigidbody.AddTorque(torque);
     }
 
-    public void AddDeltaAngularVelocity(float angularVelocity)
+    public void AddDeltaAngularVelocity(float deltaAngularVelocity)
     {
-      _rigidbody.angularVelocity += angularVelocity;
+      _rigidbody.angularVelocity += deltaAngularVelocity;
     }
   }
 }
