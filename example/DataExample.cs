@@ -107,7 +107,8 @@ public static class DataExample
         Console.WriteLine("loaded:   " + player);
     }
 
-    private static DiContainer LoadScene()
+    /// <summary>A fresh scene with the library's installers and the example's; extend adds to its root before it runs.</summary>
+    public static DiContainer LoadScene(Action<GameObject> extend = null)
     {
         Engine.LoadScene();
         var root = new GameObject("Data");
@@ -115,6 +116,7 @@ public static class DataExample
         root.AddComponent<DataAdapterInstaller>();
         root.AddComponent<JsonConverterInstaller>();
         root.AddComponent<DataExampleInstaller>();
+        extend?.Invoke(root);
         context.Run();
         return context.Container;
     }

@@ -51,24 +51,12 @@ public class DataTests
         }
     }
 
-    /// <summary>The library's installers, the example's bindings and an anchor prefab.</summary>
+    /// <summary>The example's data scene, with the game's anchor prefab.</summary>
     static DiContainer Scene()
     {
-        Engine.LoadScene();
         Scheduler.DefaultSchedulers.TimeBasedOperations = new EngineClock();
-        var prefab = Engine.CreatePrefab("Anchor");
-        prefab.AddComponent<GameObjectContext>();
-        var binding = prefab.AddComponent<ZenjectBinding>();
-        binding.Components = new Component[] { prefab.AddComponent<AnchorEntity>() };
-        binding.BindType = ZenjectBinding.BindTypes.AllInterfacesAndSelf;
-        var root = new GameObject("Scene");
-        var context = root.AddComponent<SceneContext>();
-        root.AddComponent<DataAdapterInstaller>();
-        root.AddComponent<JsonConverterInstaller>();
-        root.AddComponent<DataExampleInstaller>();
-        root.AddComponent<AnchorsInstaller>().Prefab = prefab;
-        context.Run();
-        return context.Container;
+        return LoadScene(root => root.AddComponent<AnchorsInstaller>().Prefab =
+            GameScene.Box<AnchorEntity>(Engine.CreatePrefab("Anchor"), Vector3.one, false));
     }
 
     static IDataPackage Package(V version, params (string Key, object Value)[] values)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Assets.Code.GGJ2017.Entities;
 using Assets.Code.GGJ2017.Installers;
 using Assets.Code.GGJ2017.Models;
@@ -140,7 +139,7 @@ public class EntityTests
         var context = root.AddComponent<SceneContext>();
         var installer = root.AddComponent<ProbeInstaller>();
         foreach (var (field, value) in new (string, object)[] { ("EntityLayer", (LayerMask)(1 << EntityLayer)), ("EntityPrefabs", new List<NoPrefab>()), ("EffectsPrefabs", new List<NoPrefab>()) })
-            typeof(SceneInstaller<NoPrefab, NoPrefab>).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(installer, value);
+            GameScene.Set(installer, field, value);
         context.Run();
         return context.Container;
     }
@@ -159,16 +158,12 @@ public class EntityTests
     /// <summary>A scene entity set up as the game's monster is, with a box collider at (x, y) on it or on a child.</summary>
     static ProbeEntity Probe(float x, float y, int layer = EntityLayer, bool onChild = false)
     {
-        var gameObject = new GameObject("Probe");
-        gameObject.AddComponent<GameObjectContext>();
-        var probe = gameObject.AddComponent<ProbeEntity>();
-        var binding = gameObject.AddComponent<ZenjectBinding>();
-        (binding.Components, binding.BindType) = (new Component[] { probe }, ZenjectBinding.BindTypes.AllInterfacesAndSelf);
+        var gameObject = GameScene.Box<ProbeEntity>(new GameObject("Probe"), Vector3.one, false);
         var part = onChild ? new GameObject("Part") : gameObject;
         part.transform.SetParent(onChild ? gameObject.transform : null);
         (part.layer, part.transform.position) = (layer, new Vector3(x, y, 0));
         part.AddComponent<BoxCollider>();
-        return probe;
+        return gameObject.GetComponent<ProbeEntity>();
     }
 
     [Fact]

@@ -15,7 +15,7 @@ public static class Play
     {
         var scene = Settled();
         Tap(KeyCode.Space);
-        Assert.Equal(GameState.Playing, scene.Resolve<GameStateModel>().State.Value);
+        Assert.Equal(GameState.Playing, scene.State());
         return scene;
     }
 
