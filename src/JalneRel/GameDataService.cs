@@ -100,8 +100,8 @@ namespace JalneRel
                     dataPackage = _adapterFactory.GetModelAdapter( modelType ).ProcessData( dataPackage, DataSchemaVersion.Model );
                     foreach ( var property in dataPackage.Schema.Where( p => ( p.Tags & SchemaPropertyTags.Ignore ) == 0 ) )
                     {
-                        // Each schema key must name a public property on the model, or modelProperty is
-                        // null and the next lines throw.
+                        // Each schema key must name a public property on the model, or
+                        // modelProperty is null and the next lines throw.
                         var modelProperty = modelType.GetProperty( property.Key );
                         var value = dataPackage.Get<object>( property );
                         // A property with no public setter is filled in place on its existing

@@ -65,8 +65,8 @@ namespace Assets.Code.GGJ2017.Controls
                 var buildingType = buildingTypes[Random.Range(0, buildingTypes.Length)];
                 var building = spawnEntityService.SpawnFromPool(buildingType);
 
-                // Offset is uniform in [Min, Max); e.g. Min -1 and Max 2 give a range of 3 and offsets
-                // from -1 up to 2.
+                // Offset is uniform in [Min, Max); e.g. Min -1 and Max 2 give a range of 3 and
+                // offsets from -1 up to 2.
                 var offsetRange = config.BuildingOffset.Max - config.BuildingOffset.Min;
                 var offset = new Vector3(0, (float)rand.NextDouble() * offsetRange + config.BuildingOffset.Min, 0);
 
